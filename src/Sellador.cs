@@ -500,7 +500,7 @@ namespace Sellador
                         // below. Example: an image 600 pt wide on a 595 pt page gives XIm = (595 -
                         // 450) / 2 = 72.5.
                         double XIm = (PageWidth - (piers.Width * 0.75)) / 2;
-                        var color1 = BaseColor.BLACK;
+                        var color1 = BaseColor.Black;
 
                         //establecemos la poisición y tamaño de piers
                         piers.ScalePercent(75f);
