@@ -13,10 +13,15 @@ namespace Sellador.Tests
     {
         static readonly string Hoy = DateTime.Today.ToString("dd/MM/yyyy");
 
+        static string Temporal()
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+        }
+
         // Three pages: A4 portrait, A4 turned to landscape, A4 portrait.
         static string PdfDePrueba()
         {
-            var ruta = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+            var ruta = Temporal();
             var doc = new Document(PageSize.A4);
             PdfWriter.GetInstance(doc, new FileStream(ruta, FileMode.Create));
             doc.Open();
@@ -36,7 +41,7 @@ namespace Sellador.Tests
             Sellador.Esquinas esquina = Sellador.Esquinas.SUPERIOR_DERECHA,
             string aviso = "", string[] firmantes = null)
         {
-            var destino = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
+            var destino = Temporal();
             Sellador.SellaRegistro(soloPrimera, PdfDePrueba(), destino, tipo, organo, DateTime.Today, "2026/000123",
                 fechaOriginal, numeroOriginal, 10, 10, esquina, aviso, "Firmado el " + Hoy, firmantes,
                 "Calle Mayor 1", "Verificable en sede");
@@ -143,10 +148,8 @@ namespace Sellador.Tests
         [Fact]
         public void FicheroInexistenteSeEnvuelveEnException()
         {
-            var destino = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
-
             var ex = Assert.Throws<Exception>(() => Sellador.SellaRegistro(
-                false, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf"), destino,
+                false, Temporal(), Temporal(),
                 "ENTRADA", "BELTERIA", DateTime.Today, "1", null, "", 10, 10,
                 Sellador.Esquinas.SUPERIOR_DERECHA));
 
