@@ -28,6 +28,8 @@ namespace Sellador
         /// </summary>
         public static void SellaRegistro(bool SoloPrimeraPagina, string FicheroASellar, string FicheroDestino, string Tipo, string Organo, DateTime Fecha, string NumeroRegistro, DateTime? FechaRegistroOriginal, string NumeroRegistroOriginal, int MargenX, int MargenY, Esquinas Esquina, string AvisoLegalPieFirma = "", string FechaPieFirma = "", string[] FirmantesPieFirma = null, string Direccion = "", string TextoVerificacionFirma = "")
         {
+            PdfReader Lector = null;
+            FileStream Destino = null;
             try
             {
                 //Número de registro
@@ -35,7 +37,7 @@ namespace Sellador
                     NumeroRegistroOriginal = "(Modifica a Nº " + NumeroRegistroOriginal + " Fecha: " + FechaRegistroOriginal.Value.ToString("dd/MM/yyyy") + ")";
 
                 //obtenemos el objeto que nos maneja el pdf a sellar
-                var Lector = new PdfReader(FicheroASellar);
+                Lector = new PdfReader(FicheroASellar);
 
                 byte[] img = null;
                 // Any Tipo other than "ENTRADA" is treated as outgoing.
@@ -71,7 +73,7 @@ namespace Sellador
                 //obtenemos el objeto que realizará el sellado
                 var Sellador =
                     new PdfStamper(Lector,
-                                    new FileStream(FicheroDestino,
+                                    Destino = new FileStream(FicheroDestino,
                                                      FileMode.Create), '\0', true);
 
                 //fuente a utilizar para poner el texto del sello
@@ -668,6 +670,15 @@ namespace Sellador
             }
             catch (Exception ex)
             {
+                // On failure the reader and the destination are released, and the incomplete
+                // destination file is deleted.
+                Lector?.Close();
+                if (Destino != null)
+                {
+                    Destino.Dispose();
+                    File.Delete(FicheroDestino);
+                }
+
                 // The new exception carries the original message and stack trace as text, and
                 // keeps the original exception as InnerException.
                 throw new Exception(ex.Message + "\r\n" + ex.StackTrace, ex);

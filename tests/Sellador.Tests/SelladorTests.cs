@@ -155,6 +155,12 @@ namespace Sellador.Tests
 
             Assert.NotNull(ex.InnerException);
             Assert.StartsWith(ex.InnerException.Message, ex.Message);
+
+            // A failure after the copy is opened leaves no partial copy behind.
+            var destino = Temporal();
+            Assert.Throws<Exception>(() => Sellador.SellaRegistro(false, PdfDePrueba(), destino,
+                "ENTRADA", "OTRO", DateTime.Today, "1", null, "", 10, 10, Sellador.Esquinas.SUPERIOR_DERECHA));
+            Assert.False(File.Exists(destino));
         }
     }
 }
