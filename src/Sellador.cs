@@ -140,10 +140,6 @@ namespace Sellador
                 // PdfReader numbers pages from 1 to NumberOfPages.
                 for (int Pag = 1; Pag <= Paginas; Pag++)
                 {
-                    //obtenemos el objeto que nos maneja cada página
-                    var pagina =
-                    Lector.GetPageSizeWithRotation(Pag);
-
                     //sizes of mediabox, cropbox
                     var Mediabox = Lector.GetPageSize(Pag);
 
@@ -330,7 +326,6 @@ namespace Sellador
                             {
                                 case "BELTERIA":
                                     Contenido.SetFontAndSize(FuenteCursiva, 7);
-                                    var wp1 = Contenido.GetEffectiveStringWidth(NumeroRegistro, true);
                                     Contenido.ShowTextAligned(
                                           Element.ALIGN_LEFT,
                                           NumeroRegistroOriginal,
@@ -339,7 +334,6 @@ namespace Sellador
                                     break;
                                 case "CD":
                                     Contenido.SetFontAndSize(FuenteCursiva, 7);
-                                    var wp2 = Contenido.GetEffectiveStringWidth(NumeroRegistro, true);
                                     Contenido.ShowTextAligned(
                                           Element.ALIGN_LEFT,
                                           NumeroRegistroOriginal,
@@ -426,7 +420,6 @@ namespace Sellador
                                 break;
                             case "CD":
                                 Contenido.SetFontAndSize(FuenteNormal, 8);
-                                var wp2 = Contenido.GetEffectiveStringWidth(sno, true);
                                 Contenido.ShowTextAligned(
                                     Element.ALIGN_LEFT,
                                     sno,
@@ -472,7 +465,6 @@ namespace Sellador
                                     break;
                                 case "CD":
                                     Contenido.SetFontAndSize(FuenteNormal, 8);
-                                    var wp2 = Contenido.GetEffectiveStringWidth(sno, true);
                                     Contenido.ShowTextAligned(
                                         Element.ALIGN_LEFT,
                                         sno,
@@ -537,7 +529,6 @@ namespace Sellador
                         Contenido.SetColorFill(color1);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteNormal, 7);
-                        var wfirmas = Contenido.GetEffectiveStringWidth(FechaPieFirma, true);
                         Contenido.ShowTextAligned(
                             Element.ALIGN_LEFT,
                             FechaPieFirma,
@@ -554,7 +545,6 @@ namespace Sellador
                         Contenido.SetColorFill(color1);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteCursiva, 7);
-                        var wtv = Contenido.GetEffectiveStringWidth(TextoVerificacionFirma, true);
                         Contenido.ShowTextAligned(
                                 Element.ALIGN_LEFT,
                                 TextoVerificacionFirma,
@@ -659,7 +649,6 @@ namespace Sellador
                         //restauramos el estado grafico
                         Contenido.RestoreState();
                     }
-                    Contenido = null;
                 }
 
 
