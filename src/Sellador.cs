@@ -92,8 +92,8 @@ namespace Sellador
                                                         BaseFont.CP1252, false);
 
                 var FuenteAvisoLegalPieFirma = BaseFont.CreateFont(
-                                                        "Helvetica",
-                                                        "Cp1252", false);
+                                                        BaseFont.HELVETICA,
+                                                        BaseFont.CP1252, false);
 
                 //hacemos al texto semitransparente
                 var transparencia = new PdfGState();
