@@ -239,10 +239,9 @@ namespace Sellador
                             break;
                     }
 
-                    // The "|" operator evaluates both sides, unlike "||", but the result is the
-                    // same. The seal goes on every page unless SoloPrimeraPagina is set, in which
-                    // case only page 1 gets it.
-                    if (SoloPrimeraPagina == false | Pag == 1)
+                    // The seal goes on every page unless SoloPrimeraPagina is set, in which case
+                    // only page 1 gets it.
+                    if (SoloPrimeraPagina == false || Pag == 1)
                     {
                         //establecemos la poisición y tamaño del sello
                         switch (Organo)
@@ -671,7 +670,7 @@ namespace Sellador
                 // The new exception carries the original message and stack trace as text, and
                 // keeps the original exception as InnerException.
                 throw new Exception(ex.Message + "\r\n" + ex.StackTrace, ex);
-            };
+            }
 
         }
     }
