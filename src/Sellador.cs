@@ -109,7 +109,7 @@ namespace Sellador
 
                 //obtenemos la imagen del sello
 
-                var img2 =
+                var sello =
                       Image.GetInstance(img);
 
                 //calculamos tamaño
@@ -122,12 +122,12 @@ namespace Sellador
                 switch (Organo)
                 {
                     case "BELTERIA":
-                        h = img2.Height / 4;
-                        w = img2.Width / 4;
+                        h = sello.Height / 4;
+                        w = sello.Width / 4;
                         break;
                     case "CD":
-                        h = img2.Height / 3;
-                        w = img2.Width / 3;
+                        h = sello.Height / 3;
+                        w = sello.Width / 3;
                         break;
                     default:
                         h = 0;
@@ -250,16 +250,16 @@ namespace Sellador
                             // it again on each page does not shrink the same instance further.
                             case "BELTERIA":
                                 //establecemos la poisición y tamaño del sello
-                                img2.ScalePercent(25f);
+                                sello.ScalePercent(25f);
                                 break;
                             case "CD":
-                                img2.ScalePercent(34f);
+                                sello.ScalePercent(34f);
                                 break;
                         }
 
-                        img2.SetAbsolutePosition(tX, tY);
+                        sello.SetAbsolutePosition(tX, tY);
                         //incorporamos la imagen a la superposición
-                        Contenido.AddImage(img2);
+                        Contenido.AddImage(sello);
 
                         //ponemos el texto
                         //guardamos el estado grafico
@@ -493,7 +493,7 @@ namespace Sellador
                         // below. Example: an image 600 pt wide on a 595 pt page gives XIm = (595 -
                         // 450) / 2 = 72.5.
                         double XIm = (PageWidth - (piers.Width * 0.75)) / 2;
-                        var color1 = BaseColor.Black;
+                        var colorPie = BaseColor.Black;
 
                         //establecemos la poisición y tamaño de piers
                         piers.ScalePercent(75f);
@@ -508,7 +508,7 @@ namespace Sellador
 
                         Contenido.SaveState();
                         Contenido.SetGState(transparencia);
-                        Contenido.SetColorFill(color1);
+                        Contenido.SetColorFill(colorPie);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteCursiva, 7);
                         var wav1 = Contenido.GetEffectiveStringWidth(AvisoLegalPieFirma, true);
@@ -525,7 +525,7 @@ namespace Sellador
 
                         Contenido.SaveState();
                         Contenido.SetGState(transparencia);
-                        Contenido.SetColorFill(color1);
+                        Contenido.SetColorFill(colorPie);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteNormal, 7);
                         Contenido.ShowTextAligned(
@@ -541,7 +541,7 @@ namespace Sellador
 
                         Contenido.SaveState();
                         Contenido.SetGState(transparencia);
-                        Contenido.SetColorFill(color1);
+                        Contenido.SetColorFill(colorPie);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteCursiva, 7);
                         Contenido.ShowTextAligned(
@@ -562,7 +562,7 @@ namespace Sellador
                         Contenido.SaveState();
 
                         Contenido.SetGState(transparencia);
-                        Contenido.SetColorFill(color1);
+                        Contenido.SetColorFill(colorPie);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteNormal, 7);
                         // Column headings are offset from the footer image's left edge: 5, 110 and
@@ -590,14 +590,14 @@ namespace Sellador
                         // Each signer takes one row 10 pt lower than the previous one. The first
                         // row is at 40 pt and the fifth at 0 pt, so further rows fall below the
                         // page's bottom edge.
-                        foreach (string pl in FirmantesPieFirma)
+                        foreach (string firmante in FirmantesPieFirma)
                         {
                             cont = cont + 1;
 
                             Contenido.SaveState();
 
                             Contenido.SetGState(transparencia);
-                            Contenido.SetColorFill(color1);
+                            Contenido.SetColorFill(colorPie);
                             Contenido.BeginText();
                             Contenido.SetFontAndSize(FuenteAvisoLegalPieFirma, 7);
 
@@ -605,9 +605,9 @@ namespace Sellador
                             // separators. Fewer separators throw IndexOutOfRangeException. The
                             // columns print in the order Role, Person, Cert, which differs from
                             // the order inside the string.
-                            string Person = pl.Split('|')[0];
-                            string Role = pl.Split('|')[1];
-                            string Cert = pl.Split('|')[2];
+                            string Person = firmante.Split('|')[0];
+                            string Role = firmante.Split('|')[1];
+                            string Cert = firmante.Split('|')[2];
 
                             Contenido.ShowTextAligned(
                                            Element.ALIGN_LEFT,
@@ -635,14 +635,14 @@ namespace Sellador
                         //ponemos la dirección
                         Contenido.SaveState();
                         Contenido.SetGState(transparencia);
-                        Contenido.SetColorFill(color1);
+                        Contenido.SetColorFill(colorPie);
                         Contenido.BeginText();
                         Contenido.SetFontAndSize(FuenteCursiva, 7);
-                        var antUrl1 = Contenido.GetEffectiveStringWidth(Direccion, true);
+                        var wdir = Contenido.GetEffectiveStringWidth(Direccion, true);
                         Contenido.ShowTextAligned(
                                 Element.ALIGN_LEFT,
                                 Direccion,
-                                (PageWidth - antUrl1) / 2, 6, 0);
+                                (PageWidth - wdir) / 2, 6, 0);
                         //escribimos el texto de finalizacion
                         Contenido.EndText();
                         //restauramos el estado grafico
