@@ -117,8 +117,8 @@ namespace Sellador
                 float w;
                 // w and h are the size the seal will have once drawn. The divisors follow the
                 // later ScalePercent calls: 25% is 1/4 and 34% is roughly 1/3. Example: a 400x200
-                // image for BELTERIA gives w=100 and h=50. Any other Organo gives 0, so the seal
-                // collapses to the corner itself.
+                // image for BELTERIA gives w=100 and h=50. Any other Organo never gets here, as
+                // Image.GetInstance has already failed on the null image.
                 switch (Organo)
                 {
                     case "BELTERIA":
